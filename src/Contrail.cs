@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Harmony;
+using HarmonyLib;
 using UnityEngine;
 
 public class Contrails : VTOLMOD
@@ -19,7 +19,7 @@ public class Contrails : VTOLMOD
 
     public override void ModLoaded()
     {
-        var harmony = Harmony.HarmonyInstance.Create("vtolmodder.contrails");
+        var harmony = new Harmony("vtolmodder.contrails");
         harmony.PatchAll(System.Reflection.Assembly.GetExecutingAssembly());
 
         instance = this;
