@@ -30,14 +30,14 @@ public class Contrails : VTOLMOD
 
     IEnumerator LoadAssetBundle()
     {
-        Debug.Log("Checking " + base.ModFolder + "/contrail.owo");
-        if(!System.IO.File.Exists(base.ModFolder + "/contrail.owo"))
+        Debug.Log("Checking " + ModFolder + "/contrail.owo");
+        if(!System.IO.File.Exists(ModFolder + "/contrail.owo"))
         {
             Debug.Log("Asset bundle does not exist");
             yield break;
         }
 
-        var assetLoadRequest = AssetBundle.LoadFromFileAsync(base.ModFolder + "/contrail.owo");
+        var assetLoadRequest = AssetBundle.LoadFromFileAsync(ModFolder + "/contrail.owo");
         yield return assetLoadRequest;
 
         var contrailRequest = assetLoadRequest.assetBundle.LoadAssetAsync("Contrail", typeof(GameObject));
